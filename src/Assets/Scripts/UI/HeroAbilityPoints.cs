@@ -1,0 +1,72 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class HeroAbilityPoints : MonoBehaviour 
+{
+    public bool c_IsPlayerHero;
+    public Color c_UpdateNegativeColor = new Color(1.0f, 0.0f, 0.0f);
+    public Color c_UpdatePositiveColor = new Color(0.0f, 1.0f, 0.0f);
+
+    private bool c_IsUpdatingColor = false;
+    private bool c_IsUpdatingPositive;
+    private Color c_NormalColor;
+    private Text c_Text;
+
+	// Use this for initialization
+	void Start () 
+    {
+        c_Text = GetComponent<Text>() as Text;
+        c_NormalColor = c_Text.color;
+        int l_AbilityPoints = c_IsPlayerHero ? GameLogic.c_PlayerAbilityPoints : GameLogic.c_OpponentAbilityPoints;
+        c_Text.text = "ABP: " + l_AbilityPoints;
+
+        GameEvents.SwitchTurns += SwitchTurns;
+        GameEvents.UpdateAbilityPoints += UpdateSelf;
+	}
+	
+	// Update is called once per frame
+	void Update () 
+    {
+        if(c_IsUpdatingColor)
+        {
+            Color l_UpdateTo = c_IsUpdatingPositive ? c_UpdatePositiveColor : c_UpdateNegativeColor;
+            Color l_NewColor = c_Text.color;
+            l_NewColor.r += GameLogic.SmoothStepForDistance(c_NormalColor.r - l_UpdateTo.r, c_NormalColor.r - l_UpdateTo.r - (c_NormalColor.r - l_NewColor.r), 1.0f);
+            l_NewColor.g += GameLogic.SmoothStepForDistance(c_NormalColor.g - l_UpdateTo.g, c_NormalColor.g - l_UpdateTo.g - (c_NormalColor.g - l_NewColor.g), 1.0f);
+            l_NewColor.b += GameLogic.SmoothStepForDistance(c_NormalColor.b - l_UpdateTo.b, c_NormalColor.b - l_UpdateTo.b - (c_NormalColor.b - l_NewColor.b), 1.0f);
+            c_Text.color = l_NewColor;
+            
+            if(l_NewColor == c_NormalColor)
+                c_IsUpdatingColor = false;
+        }
+	}
+
+    void SwitchTurns()
+    {
+        int l_PlayerID = c_IsPlayerHero ? GameLogic.c_PlayerID : GameLogic.c_OpponentID;
+
+        if(GameLogic.c_PlayerIDForTurn == l_PlayerID)
+            UpdateSelf();
+    }
+
+    void UpdateSelf()
+    {
+        int l_NewAbilityPoints = c_IsPlayerHero ? GameLogic.c_PlayerAbilityPoints : GameLogic.c_OpponentAbilityPoints;
+        int l_CurrentPoints = int.Parse(c_Text.text.Substring(5));
+        if(l_NewAbilityPoints > l_CurrentPoints)
+        {
+            c_Text.color = c_UpdatePositiveColor;
+            c_IsUpdatingPositive = true;
+        }
+        else if(l_NewAbilityPoints < l_CurrentPoints)
+        {
+            c_Text.color = c_UpdateNegativeColor;
+            c_IsUpdatingPositive = false;   
+        }
+        else
+            return;
+
+        c_Text.text = "ABP: " + l_NewAbilityPoints;
+        c_IsUpdatingColor = true;
+    }
+}
