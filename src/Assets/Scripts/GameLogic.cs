@@ -58,6 +58,7 @@ public static class GameLogic
     public static PlacingCameraControl c_PlacingCamera;
     public static TileType.AreaType[] c_AreaTypeForIndex = new TileType.AreaType[17];
     public enum EnvironmentType { Default = 0, Jungle = 1, Winter = 2 };
+    public enum Rank { None = 0, Spy = 1, Dragon = 5, Flag = 6 };
     public static EnvironmentType c_EnvironmentType = EnvironmentType.Default;
     public static Color[] c_EnvironmentTypeColors = new Color[] 
     {

@@ -1,0 +1,33 @@
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+// The game keeps its state in statics: tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+// Plays commands through the Example's scenes and the player, as `dotnet run --project Example` does.
+public class Game
+{
+    readonly StringWriter c_Output = new StringWriter();
+    readonly Player c_Player;
+
+    public Game(string scene)
+    {
+        GameLogic.ResetGame();
+        GameEvents.ResetGame();
+        Scenes.Register();
+        c_Player = new Player(c_Output);
+        c_Player.Run(new StringReader(""), scene);
+    }
+
+    public string Output => c_Output.ToString().Replace("\r", "");
+
+    public Game Do(params string[] commands)
+    {
+        foreach (string l_Command in commands)
+            c_Player.Do(l_Command);
+        return this;
+    }
+
+    public static Transform Find(string name) => GameObject.Find(name).transform;
+}
