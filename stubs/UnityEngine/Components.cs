@@ -59,8 +59,6 @@ namespace UnityEngine
                 if (l_Near > l_Far)
                     return false;
             }
-            hitInfo.distance = l_Near;
-            hitInfo.point = ray.origin + ray.direction * l_Near;
             return true;
         }
     }
