@@ -15,6 +15,7 @@ public class Game
     {
         GameLogic.ResetGame();
         GameEvents.ResetGame();
+        CardShop.IsShopOpen = false;
         Scenes.Register();
         c_Player = new Player(c_Output);
         c_Player.Run(new StringReader(""), scene);

@@ -290,6 +290,7 @@ public class CardShop : MonoBehaviour {
     public void DestoryConfirmScreen() //destroy confirm screen
     {
         Destroy(GameObject.Find("Confirm"));
+        GameLogic.c_DB_IsConfirmScreenActive = false;
     }
 
 }

@@ -17,6 +17,7 @@ public class ConfirmScript : MonoBehaviour, IPointerClickHandler
     public void OnPointerClick(PointerEventData eventData)
     {
         Destroy(GameObject.Find("Confirm"));
+        GameLogic.c_DB_IsConfirmScreenActive = false;
     }
 
     public void DestoryConfirmScreen() //destory subscreen
@@ -24,6 +25,7 @@ public class ConfirmScript : MonoBehaviour, IPointerClickHandler
         Debug.Log("Destroy");
         Destroy(gameObject.transform.parent.gameObject);
         Destroy(gameObject);
+        GameLogic.c_DB_IsConfirmScreenActive = false;
 
 
     }

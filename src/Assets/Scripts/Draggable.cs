@@ -4,7 +4,7 @@ using UnityEngine.UI;
 using UnityEngine.EventSystems;
 
 
-public class Draggable : MonoBehaviour, IPointerClickHandler {
+public class Draggable : MonoBehaviour, IPointerClickHandler, IBeginDragHandler, IDragHandler, IEndDragHandler {
 
 	public Transform parentToReturnTo = null;
 	private CardScript cs;
@@ -24,9 +24,21 @@ public class Draggable : MonoBehaviour, IPointerClickHandler {
 		if (transform.parent.tag == "Inventory") {
 			SortCards ();
 		} 
-		if (transform.parent.tag == "Team") {
+		else if (transform.parent.tag == "Team") {
 			SortCards ();
 		}
+	}
+
+	public void OnBeginDrag (PointerEventData eventData){
+		parentToReturnTo = transform.parent;
+	}
+
+	public void OnDrag (PointerEventData eventData){
+		transform.position = eventData.position;
+	}
+
+	public void OnEndDrag (PointerEventData eventData){
+		transform.SetParent (parentToReturnTo);
 	}
 
 	public void CheckParent(){

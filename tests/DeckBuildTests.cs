@@ -1,0 +1,118 @@
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class DeckBuildTests
+{
+    // The shop for player 1, with these cards bought earlier.
+    static Game Shop(params int[] bought)
+    {
+        Game l_Game = new Game("DeckBuildOptions");
+        GameLogic.Bought_cards = new List<int>(bought);
+        return l_Game.Do("click Player1Button", "wait 1");
+    }
+
+    static string Money => Game.Find("Money_text").GetComponent<Text>().text;
+    static string Slot(string card) => Game.Find(card).parent.name;
+
+    [Fact]
+    public void EachPlayerSeesOnlyTheirOwnMoneyAndCards()
+    {
+        Game l_Game = new Game("DeckBuildOptions");
+        GameLogic.Bought_cards = new List<int> { 1 };
+        GameLogic.c_DeckPlayer_1 = new List<int> { 7 };
+        GameLogic.c_DB_PlayerMoney_2 = 120;
+        l_Game.Do("click Player1Button", "wait 1");
+        Assert.Equal(("InventorySlot_1", "Slot_3", "300"), (Slot("Thief_1"), Slot("Lieutenant_7"), Money));
+
+        l_Game.Do("click SaveButton", "click DeckBuilderButton", "click Player2Button", "wait 1");
+        Assert.Equal(("StoreSlot_1", "StoreSlot_3", "120"), (Slot("Thief_1"), Slot("Lieutenant_7"), Money));
+    }
+
+    [Fact]
+    public void ShopAndInventoryButtonsSwitchTheViews()
+    {
+        Shop().Do("click ShopButton");
+        Assert.Equal((520f, 2000f, true), (Game.Find("Shop").position.y, Game.Find("Team").position.y, CardShop.IsShopOpen));
+
+        new Game("DeckBuildOptions").Do("click Player1Button", "click ShopButton", "click InventoryButton");
+        Assert.Equal((1320f, 520f, false), (Game.Find("Shop").position.y, Game.Find("Team").position.y, CardShop.IsShopOpen));
+    }
+
+    [Fact]
+    public void ConfirmingAStoreCardBuysItWhenTheMoneySuffices()
+    {
+        Shop().Do("click ShopButton", "click Lieutenant_7");
+        Assert.Equal("30", Game.Find("Price").GetComponent<Text>().text);
+        Assert.Equal("Lieutenant_Idle0001", Game.Find("C.Unit_Image").GetComponent<Image>().overrideSprite.name);
+
+        new Game("DeckBuildOptions").Do("click Player1Button", "click ShopButton", "click Lieutenant_7", "click ConfirmButton");
+        Assert.Equal(("InventorySlot_3", "270", 7), (Slot("Lieutenant_7"), Money, Assert.Single(GameLogic.Bought_cards)));
+
+        Game l_Poor = new Game("DeckBuildOptions");
+        GameLogic.c_DB_PlayerMoney_1 = 20;
+        l_Poor.Do("click Player1Button", "click ShopButton", "click Lieutenant_7", "click ConfirmButton");
+        Assert.Equal(("StoreSlot_3", "20"), (Slot("Lieutenant_7"), Money));
+        Assert.Empty(GameLogic.Bought_cards);
+    }
+
+    [Fact]
+    public void EachClosingOfTheConfirmScreenBuysNothingAndLetsAnotherOpen()
+    {
+        Game l_Game = Shop().Do("click ShopButton");
+        foreach (string l_Closing in new[] { "click CancelButton", "click Price", "click CloseButton" })
+        {
+            l_Game.Do("click Lieutenant_7");
+            Assert.NotNull(GameObject.Find("Confirm"));
+            l_Game.Do(l_Closing);
+            Assert.Null(GameObject.Find("Confirm"));
+        }
+        Assert.Equal(("StoreSlot_3", "300"), (Slot("Lieutenant_7"), Money));
+    }
+
+    [Fact]
+    public void ClickingEquipsAnInventoryCardAndUnequipsATeamCard()
+    {
+        Shop(7).Do("click Lieutenant_7");
+        Assert.Equal("Slot_3", Slot("Lieutenant_7"));
+        Assert.Equal(new[] { 7 }, GameLogic.c_DeckPlayer_1);
+        Assert.Empty(GameLogic.Bought_cards);
+
+        Shop(7).Do("click Lieutenant_7", "click Lieutenant_7");
+        Assert.Equal("InventorySlot_3", Slot("Lieutenant_7"));
+        Assert.Empty(GameLogic.c_DeckPlayer_1);
+        Assert.Equal(new[] { 7 }, GameLogic.Bought_cards);
+    }
+
+    [Fact]
+    public void DroppingACardOnASlotOfItsRankBuysEquipsOrUnequipsIt()
+    {
+        Shop().Do("drag Thief_1 InventorySlot_1", "drag Miner_4 InventorySlot_1");
+        Assert.Equal(("InventorySlot_1", "StoreSlot_2", "270"), (Slot("Thief_1"), Slot("Miner_4"), Money));
+
+        Shop(7, 8).Do("drag Lieutenant_7 Slot_3", "drag Lieutenant_8 Slot_3");
+        Assert.Equal(("Slot_3", "InventorySlot_3"), (Slot("Lieutenant_7"), Slot("Lieutenant_8")));
+        Assert.Equal(new[] { 7 }, GameLogic.c_DeckPlayer_1);
+
+        Shop(7).Do("drag Lieutenant_7 Slot_3", "drag Lieutenant_7 InventorySlot_3");
+        Assert.Equal("InventorySlot_3", Slot("Lieutenant_7"));
+        Assert.Empty(GameLogic.c_DeckPlayer_1);
+    }
+
+    [Fact]
+    public void SavingKeepsTheTeamAndTheMoneyForThatPlayer()
+    {
+        Game l_Game = Shop(7).Do("drag Thief_1 InventorySlot_1", "click Lieutenant_7", "click ConfirmTeamButton", "click SaveButton");
+        Assert.EndsWith("scene MainMenu\n", l_Game.Output);
+
+        l_Game.Do("click DeckBuilderButton", "click Player1Button", "wait 1");
+        Assert.Equal(("Slot_3", "InventorySlot_1", "270"), (Slot("Lieutenant_7"), Slot("Thief_1"), Money));
+    }
+
+    [Fact]
+    public void SwitchButtonAsksForTheGameScene()
+    {
+        Assert.EndsWith("GameScene\n", Shop().Do("click SwitchButton").Output);
+    }
+}
