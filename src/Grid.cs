@@ -569,7 +569,7 @@ public class Grid : MonoBehaviour
 	{
 		tile.SetNewState(Tile.TileState.DeHighlighted);
 
-		if (tile.c_CurrentState == Tile.TileState.DeHighlighted && c_BinaryOccupationGrid[tile.c_GridPosition[0], tile.c_GridPosition[1]] == 0 && GameLogic.c_CurrentSelectedRankToSpawn != (int)GameLogic.Rank.None)
+		if (tile.c_CurrentState == Tile.TileState.Available && c_BinaryOccupationGrid[tile.c_GridPosition[0], tile.c_GridPosition[1]] == 0 && GameLogic.c_CurrentSelectedRankToSpawn != (int)GameLogic.Rank.None)
 		{
 			CreateUnit(tile);
 

@@ -8,6 +8,9 @@ using Xunit;
 // Plays commands through the Example's scenes and the player, as `dotnet run --project Example` does.
 public class Game
 {
+    // The game's own deck setting, which a test may change and GameLogic.ResetGame leaves alone.
+    static readonly int[] c_StandardDeck = GameLogic.c_StandardDeck;
+
     readonly StringWriter c_Output = new StringWriter();
     readonly Player c_Player;
 
@@ -16,6 +19,7 @@ public class Game
         GameLogic.ResetGame();
         GameEvents.ResetGame();
         CardShop.IsShopOpen = false;
+        GameLogic.c_StandardDeck = c_StandardDeck;
         Scenes.Register();
         c_Player = new Player(c_Output);
         c_Player.Run(new StringReader(""), scene);
