@@ -701,7 +701,7 @@ public class Grid : MonoBehaviour
 					if (clickedTile.c_CurrentState == Tile.TileState.Highlighted)
 						clickedTile.SetNewState(Tile.TileState.DeHighlighted);
 
-					if (clickedTile.c_CurrentState == Tile.TileState.DeHighlighted)
+					if (clickedTile.c_CurrentState == Tile.TileState.Available)
 					{
 						MoveUnit(clickedTile);
 						CheckFlagStatus(clickedTile);

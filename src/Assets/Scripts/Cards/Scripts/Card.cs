@@ -136,10 +136,12 @@ public class Card : MonoBehaviour {
 			if (c_PlayerID == GameLogic.c_PlayerID)
 			{
 				GameLogic.c_OpponentFlag.MoveBackToHome();
+				GameLogic.c_IsOpponentFlagAtBase = true;
 			}
 			else
 			{
 				GameLogic.c_PlayerFlag.MoveBackToHome();
+				GameLogic.c_IsPlayerFlagAtBase = true;
 			}
 		}
 		GameEvents.SwitchTurns -= SwitchTurns;
