@@ -39,6 +39,13 @@ public static class Scenes
         return l_Button;
     }
 
+    static void SwitchButton(float x, float y, bool isGameScene, GameObject parent)
+    {
+        UglySwitchButton l_Switch = UI("SwitchButton", x, y, parent).AddComponent<UglySwitchButton>();
+        l_Switch.c_IsGameScene = isGameScene;
+        l_Switch.gameObject.AddComponent<Button>().onClick.AddListener(l_Switch.Switch);
+    }
+
     /* --- Scenes --- */
     static void BuildMainMenu()
     {
@@ -121,8 +128,7 @@ public static class Scenes
         Button("ConfirmTeamButton", 700, 60, l_CardShop.ConfirmTeam, l_Canvas);
         Button("SaveButton", 500, 60, l_CardShop.SaveDeck, l_Canvas);
         Button("CloseButton", 300, 60, l_CardShop.DestoryConfirmScreen, l_Canvas);
-        UglySwitchButton l_Switch = UI("SwitchButton", 100, 60, l_Canvas).AddComponent<UglySwitchButton>();
-        l_Switch.gameObject.AddComponent<Button>().onClick.AddListener(l_Switch.Switch);
+        SwitchButton(100, 60, false, l_Canvas);
     }
 
     // Prefabs/Confirm: the scripts find the panel by its name, as the copy's root is Confirm(Clone).
@@ -244,9 +250,7 @@ public static class Scenes
         l_Options.gameObject.AddComponent<Button>().onClick.AddListener(l_Options.ShowOptions);
         l_Options.c_MuteButton = (RectTransform)Button("MuteButton", 980, 100, l_Options.Mute, l_Canvas).transform;
         l_Options.c_QuitButton = (RectTransform)Button("QuitButton", 980, 160, l_Grid.ForceQuit, l_Canvas).transform;
-        UglySwitchButton l_Switch = UI("SwitchButton", 40, 40, l_Canvas).AddComponent<UglySwitchButton>();
-        l_Switch.c_IsGameScene = true;
-        l_Switch.gameObject.AddComponent<Button>().onClick.AddListener(l_Switch.Switch);
+        SwitchButton(40, 40, true, l_Canvas);
     }
 
     static void BuildTestScene()

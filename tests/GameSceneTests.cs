@@ -18,9 +18,9 @@ public class GameSceneTests
     }
 
     // Tile (i, j), counted from the side of the player on turn: column 0 is that player's back row.
-    public static string TileName(int i, int j) => "TilePF(Clone) " + ((GameLogic.c_PlayerIDForTurn == GameLogic.c_OpponentID ? 7 - i : i) * 5 + j);
+    static string TileName(int i, int j) => "TilePF(Clone) " + ((GameLogic.c_PlayerIDForTurn == GameLogic.c_OpponentID ? 7 - i : i) * 5 + j);
 
-    public static T At<T>(string tile) where T : Component => GameObject.Find("Grid").transform.GetChild(int.Parse(tile.Split(' ')[1])).GetComponent<T>();
+    static T At<T>(string tile) where T : Component => GameObject.Find("Grid").transform.GetChild(int.Parse(tile.Split(' ')[1])).GetComponent<T>();
 
     static string Count(int rank) => Game.Find("CardSpawner" + rank).GetChild(0).GetComponent<Text>().text;
 
