@@ -98,16 +98,38 @@ public class DeckBuildTests
         Shop(7).Do("drag Lieutenant_7 Slot_3", "drag Lieutenant_7 InventorySlot_3");
         Assert.Equal("InventorySlot_3", Slot("Lieutenant_7"));
         Assert.Empty(GameLogic.c_DeckPlayer_1);
+
+        // Dropped back on its store slot, a bought card is refunded and no longer bought.
+        Shop().Do("drag Thief_1 InventorySlot_1", "drag Thief_1 StoreSlot_1");
+        Assert.Equal(("StoreSlot_1", "300"), (Slot("Thief_1"), Money));
+        Assert.Empty(GameLogic.Bought_cards);
+    }
+
+    [Fact]
+    public void PlayerTwosDropsChangeOnlyPlayerTwosLists()
+    {
+        Game l_Game = new Game("DeckBuildOptions");
+        GameLogic.Bought_cards2 = new List<int> { 7 };
+        l_Game.Do("click Player2Button", "wait 1", "drag Lieutenant_7 Slot_3");
+        Assert.Equal((7, 0), (Assert.Single(GameLogic.c_DeckPlayer_2), GameLogic.Bought_cards2.Count));
+
+        l_Game.Do("drag Lieutenant_7 InventorySlot_3");
+        Assert.Equal((0, 7), (GameLogic.c_DeckPlayer_2.Count, Assert.Single(GameLogic.Bought_cards2)));
+        Assert.Equal((0, 0), (GameLogic.c_DeckPlayer_1.Count, GameLogic.Bought_cards.Count));
     }
 
     [Fact]
     public void SavingKeepsTheTeamAndTheMoneyForThatPlayer()
     {
-        Game l_Game = Shop(7).Do("drag Thief_1 InventorySlot_1", "click Lieutenant_7", "click ConfirmTeamButton", "click SaveButton");
+        Game l_Game = Shop(7).Do("drag Thief_1 InventorySlot_1", "click Lieutenant_7", "click ConfirmTeamButton", "click ShopButton", "click SaveButton");
         Assert.EndsWith("scene MainMenu\n", l_Game.Output);
+        Assert.Equal(new[] { 7 }, GameLogic.c_DeckPlayer_1);
 
+        // The next visit opens on the team: a click equips again.
         l_Game.Do("click DeckBuilderButton", "click Player1Button", "wait 1");
         Assert.Equal(("Slot_3", "InventorySlot_1", "270"), (Slot("Lieutenant_7"), Slot("Thief_1"), Money));
+        l_Game.Do("click Thief_1");
+        Assert.Equal("Slot_1", Slot("Thief_1"));
     }
 
     [Fact]

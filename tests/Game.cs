@@ -18,7 +18,6 @@ public class Game
     {
         GameLogic.ResetGame();
         GameEvents.ResetGame();
-        CardShop.IsShopOpen = false;
         GameLogic.c_StandardDeck = c_StandardDeck;
         Scenes.Register();
         c_Player = new Player(c_Output);

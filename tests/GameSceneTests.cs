@@ -189,8 +189,16 @@ public class GameSceneTests
     }
 
     [Fact]
-    public void SwitchButtonOpensTheDeckBuildScene()
+    public void SwitchButtonOpensTheDeckBuildSceneAndTheNextGameStartsAnew()
     {
-        Assert.EndsWith("scene DeckBuildScene\n", Board().Do("click SwitchButton").Output);
+        Game l_Game = Board("Default", 1, 0, 0, 0, 0).Do("click EndTurnButton", "click SwitchButton");
+        Assert.EndsWith("scene DeckBuildScene\n", l_Game.Output);
+
+        l_Game.Do("click SwitchButton", "wait 1", "click EndTurnButton");
+        for (int l_Turn = 0; l_Turn < 2; l_Turn++)
+            l_Game.Do("click CardSpawner1", "click " + TileName(0, 0), "click", "click EndTurnButton", "click EndTurnButton");
+        Assert.DoesNotContain("exception", l_Game.Output);
+        Assert.Equal(GameLogic.GameState.SelectionTurn, GameLogic.c_GameState);
+        Assert.Equal((1, 1), (At<Tile>(TileName(0, 0)).c_Unit.c_CardType.c_Rank, At<Tile>(TileName(7, 0)).c_Unit.c_CardType.c_Rank));
     }
 }

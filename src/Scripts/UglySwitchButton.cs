@@ -19,6 +19,10 @@ public class UglySwitchButton : MonoBehaviour {
         if (!c_IsGameScene)
             Application.LoadLevel("GameScene");
         else
+        {
+            GameEvents.ResetGame();
+            GameLogic.ResetGame();
             Application.LoadLevel("DeckBuildScene");
+        }
     }
 }

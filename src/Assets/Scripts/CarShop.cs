@@ -32,6 +32,7 @@ public class CardShop : MonoBehaviour {
         inventory_Button = GameObject.Find("InventoryButton");
         SwitchButton_pos = inventory_Button.transform.position;
         inventory = GameObject.Find("Inventory");
+        IsShopOpen = false;
 
         if (GameLogic.c_DB_PlayerTurn_1)
         {
@@ -68,6 +69,14 @@ public class CardShop : MonoBehaviour {
     {
         if (readyToPlay)
         {
+            if (GameLogic.c_DB_PlayerTurn_1)
+            {
+                GameLogic.c_DeckPlayer_1.Clear();
+            }
+            if (GameLogic.c_DB_PlayerTurn_2)
+            {
+                GameLogic.c_DeckPlayer_2.Clear();
+            }
             foreach (Transform slot in team.transform)
             {
                

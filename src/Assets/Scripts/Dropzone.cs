@@ -54,9 +54,13 @@ public class Dropzone : MonoBehaviour, IDropHandler {
 			if (drag.parentToReturnTo.tag == "Team")
 			{
 					drag.parentToReturnTo = transform;
-					if (drag.parentToReturnTo.tag == "Inventory") {
+					if (drag.parentToReturnTo.tag == "Inventory" && GameLogic.c_DB_PlayerTurn_1) {
 							GameLogic.c_DeckPlayer_1.Remove (card.Card_ID);
 							GameLogic.Bought_cards.Add (card.Card_ID);
+					}
+					if (drag.parentToReturnTo.tag == "Inventory" && GameLogic.c_DB_PlayerTurn_2) {
+							GameLogic.c_DeckPlayer_2.Remove (card.Card_ID);
+							GameLogic.Bought_cards2.Add (card.Card_ID);
 					}
 			}
 			if (drag.parentToReturnTo.tag == "Inventory")
@@ -64,11 +68,23 @@ public class Dropzone : MonoBehaviour, IDropHandler {
 					drag.parentToReturnTo = transform;
 					if (drag.parentToReturnTo.tag == "Store" && card.purchased) {
 						GameObject.Find("UserInterface").GetComponent<CardShop>().money += card.Cost;
+						if (GameLogic.c_DB_PlayerTurn_1) {
+							GameLogic.Bought_cards.Remove (card.Card_ID);
+						}
+						if (GameLogic.c_DB_PlayerTurn_2) {
+							GameLogic.Bought_cards2.Remove (card.Card_ID);
+						}
 					}
 					if (drag.parentToReturnTo.tag == "Team") {
 						card.used = true;
-						GameLogic.c_DeckPlayer_1.Add (card.Card_ID);
-						GameLogic.Bought_cards.Remove (card.Card_ID);
+						if (GameLogic.c_DB_PlayerTurn_1) {
+							GameLogic.c_DeckPlayer_1.Add (card.Card_ID);
+							GameLogic.Bought_cards.Remove (card.Card_ID);
+						}
+						if (GameLogic.c_DB_PlayerTurn_2) {
+							GameLogic.c_DeckPlayer_2.Add (card.Card_ID);
+							GameLogic.Bought_cards2.Remove (card.Card_ID);
+						}
 					}
 			}
 		}
