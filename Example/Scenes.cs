@@ -99,7 +99,8 @@ public static class Scenes
         l_Canvas.AddComponent<Canvas>();
         GameObject l_Team = UI("Team", 512, 520, l_Canvas), l_Inventory = UI("Inventory", 512, 240, l_Canvas), l_Shop = UI("Shop", 512, 520, l_Canvas);
         string[] l_Slots = { "1", "2", "3", "4", "5", "trap" };
-        int[] l_TeamLimits = { 3, 3, 1, 1, 3, 1 };
+        // A full team takes all of the starting money (300, at 30 a card); no card goes to the trap slot.
+        int[] l_TeamLimits = { 3, 3, 1, 1, 2, 0 };
         for (int i = 0; i < l_Slots.Length; i++)
         {
             Dropzone("Slot_" + l_Slots[i], "Team", i + 1, l_TeamLimits[i], 172 + i * 136, 520, l_Team);
@@ -197,7 +198,7 @@ public static class Scenes
     // The cameras first: Grid.Start reads both.
     static void BuildGameScene()
     {
-        GameObject l_GameCamera = World("GameCamera", 0.5f, 5, -7.5f, null, typeof(Camera));
+        GameObject l_GameCamera = World("GameCamera", 0, 5, -7.5f, null, typeof(Camera));
         l_GameCamera.tag = "MainCamera";
         l_GameCamera.transform.rotation = Quaternion.Euler(35, 0, 0);
         AddLookups(l_GameCamera);

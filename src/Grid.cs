@@ -96,7 +96,10 @@ public class Grid : MonoBehaviour
 						{
 							//When an attacking card wins from another card, move to that card's position and retain matching movement benefits.
 							if (CheckUnitToMoveToArea(c_SelectedTile.c_Unit.c_CardType.c_IsAbleToMoveToArea, c_DyingTile.c_TileType.c_AreaType) || c_DyingTile.c_TileType.c_AreaType == TileType.AreaType.Ground)
+							{
 								MoveUnit(c_DyingTile);
+								CheckFlagStatus(c_DyingTile);
+							}
 						}	
 					}
 				}
@@ -114,7 +117,8 @@ public class Grid : MonoBehaviour
 				//Unit combat calculations, after animation is played.
 				if (attackTimerCR)
 				{
-					if (GameLogic.c_CurrentActionPoints <= 0)
+					if (GameLogic.c_GameState == GameLogic.GameState.ShowingResults) {} //A won game keeps showing its results.
+					else if (GameLogic.c_CurrentActionPoints <= 0)
 						GameLogic.c_GameState = GameLogic.GameState.EndTurn;						
 					else
 						GameLogic.c_GameState = GameLogic.GameState.SelectionTurn;
@@ -300,6 +304,7 @@ public class Grid : MonoBehaviour
 						if (tile.c_GridPosition[0] == 0 && tile.c_GridPosition[1] == (int)(c_TileGrid.GetLength(1) / 2f - .5f))
 						{
 							GameLogic.c_WinningPlayerID = GameLogic.c_PlayerID;
+							GameLogic.c_GameState = GameLogic.GameState.ShowingResults;
 							GameEvents.TriggerGameEnded();
 						}
 					}
@@ -334,6 +339,7 @@ public class Grid : MonoBehaviour
 						if (tile.c_GridPosition[0] == c_TileGrid.GetLength(0) - 1 && tile.c_GridPosition[1] == (int)(c_TileGrid.GetLength(1) / 2f - 0.5f))
 						{
 							GameLogic.c_WinningPlayerID = GameLogic.c_OpponentID;
+							GameLogic.c_GameState = GameLogic.GameState.ShowingResults;
 							GameEvents.TriggerGameEnded();
 						}
 					}
@@ -523,7 +529,7 @@ public class Grid : MonoBehaviour
 				GameLogic.c_GameState = GameLogic.GameState.SelectingUnit;
 			}
 		}
-		else if (GameLogic.c_GameState == GameLogic.GameState.PlacementTurn)
+		else if (GameLogic.c_GameState == GameLogic.GameState.PlacementTurn && assignedTile.c_Unit.c_PlayerID == GameLogic.c_PlayerIDForTurn)
 		{
 			//Removing unit from matrix + tile + setting up dragged card parameters.
 			c_BinaryOccupationGrid[assignedTile.c_GridPosition[0], assignedTile.c_GridPosition[1]] = 0;
@@ -706,7 +712,8 @@ public class Grid : MonoBehaviour
 						MoveUnit(clickedTile);
 						CheckFlagStatus(clickedTile);
 
-						if (GameLogic.c_CurrentActionPoints <= 0)
+						if (GameLogic.c_GameState == GameLogic.GameState.ShowingResults) {} //A won game keeps showing its results.
+						else if (GameLogic.c_CurrentActionPoints <= 0)
 							GameLogic.c_GameState = GameLogic.GameState.EndTurn;						
 						else
 							GameLogic.c_GameState = GameLogic.GameState.SelectionTurn;

@@ -163,6 +163,8 @@ public class BattleTests
         Assert.Equal("", ScreenText);
         Move(l_Game, 1, (1, 2), (0, 2));
         Assert.Equal("The Mage wins!!", ScreenText);
+        l_Game.Do("click");
+        Assert.EndsWith("scene MainMenu\n", l_Game.Output);
     }
 
     [Fact]

@@ -83,6 +83,9 @@ public class GameSceneTests
 
         l_Game.Do("click EndTurnButton");
         Assert.Equal((3 - l_First, 1), (GameLogic.c_PlayerIDForTurn, GameLogic.c_AmountOfUnitsLeftToPlace));
+        // The other player's unit is not picked up.
+        l_Game.Do("click " + TileName(7, 0));
+        Assert.Equal((l_First, GameLogic.GameState.PlacementTurn), (At<Tile>(TileName(7, 0)).c_Unit.c_PlayerID, GameLogic.c_GameState));
         l_Game.Do("click CardSpawner1", "click " + TileName(0, 0), "click", "click EndTurnButton", "click EndTurnButton", "wait 120");
         Assert.Equal((l_First, GameLogic.GameState.SelectionTurn), (GameLogic.c_PlayerIDForTurn, GameLogic.c_GameState));
         Assert.Equal((1, 1, 1), (GameLogic.c_CurrentActionPoints, GameLogic.c_CurrentMovePoints, GameLogic.c_CurrentAttackPoints));
@@ -181,9 +184,10 @@ public class GameSceneTests
         Assert.NotNull(GameObject.Find("WindTrail(Clone)"));
         Assert.NotEqual(0, Game.Find("Water").GetComponent<Renderer>().sharedMaterial.mainTextureOffset.x);
 
+        // The camera stands at x 0 when the drag starts.
         l_Game.Do("mouse 512 300", "press", "mouse 600 300", "wait 120");
         float l_X = Game.Find("GameCamera").position.x;
-        Assert.InRange(l_X, 1, 3.9f);
+        Assert.InRange(l_X, 0.5f, 3.9f);
         l_Game.Do("mouse 1000 300", "wait 120", "release", "mouse 0 300", "wait 60");
         Assert.Equal(4, Game.Find("GameCamera").position.x);
     }

@@ -12,7 +12,7 @@ public class CameraControl : MonoBehaviour {
 
     private bool c_IsMoving = false;
     private float c_DestinationX, c_TotalDistanceX;
-    private float c_StartingMouseX, c_StartingXPosition;
+    private float c_StartingMouseX, c_StartingXPosition = float.NaN;
     private Vector3 c_CurrentRotation, c_MoveDestination, c_RotateDestination, c_TotalMoveDistance, c_TotalRotateDistance;
 
     // Use this for initialization
@@ -94,7 +94,7 @@ public class CameraControl : MonoBehaviour {
             Vector3 newCamPos = transform.position;
             float yPos = newCamPos.x;
 
-            if (c_StartingXPosition == 0)
+            if (float.IsNaN(c_StartingXPosition))
             {
                 c_StartingXPosition = yPos;
                 c_StartingMouseX = (Screen.width / 2.0f) - mousePos.x;
@@ -112,12 +112,12 @@ public class CameraControl : MonoBehaviour {
                 mousePos.x = (mousePos.x > 4) ? 4 : -4;
             }
             c_DestinationX = mousePos.x;
-            c_TotalDistanceX = transform.position.x + mousePos.x;
+            c_TotalDistanceX = mousePos.x - transform.position.x;
             c_IsMoving = true;
         }
         else
         {
-            c_StartingXPosition = 0;
+            c_StartingXPosition = float.NaN;
         }
         DragCamera();
     }
@@ -172,7 +172,7 @@ public class CameraControl : MonoBehaviour {
         if (GameLogic.c_PlacingCamera.c_IsForceQuit)
         {
             c_MoveDestination = GameLogic.c_PlacingCamera.c_OldPosition;
-            c_TotalMoveDistance = new Vector3(c_MoveDestination.x - c_MoveDestination.x, c_MoveDestination.y - c_MoveDestination.y, c_MoveDestination.z - c_MoveDestination.z);
+            c_TotalMoveDistance = new Vector3(c_MoveDestination.x - GameLogic.c_PlacingCamera.transform.position.x, c_MoveDestination.y - GameLogic.c_PlacingCamera.transform.position.y, c_MoveDestination.z - GameLogic.c_PlacingCamera.transform.position.z);
 
             c_CurrentRotation = GameLogic.c_PlacingCamera.transform.rotation.eulerAngles;
             c_RotateDestination = GameLogic.c_PlacingCamera.c_OldRotation.eulerAngles;

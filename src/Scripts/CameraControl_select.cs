@@ -95,7 +95,7 @@ public class PlacingCameraControl : MonoBehaviour {
         if (GameLogic.c_GameCamera.c_IsForceQuit)
         {
             c_MoveDestination = GameLogic.c_GameCamera.c_OldPosition;
-            c_TotalMoveDistance = new Vector3(c_MoveDestination.x - c_MoveDestination.x, c_MoveDestination.y - c_MoveDestination.y, c_MoveDestination.z - c_MoveDestination.z);
+            c_TotalMoveDistance = new Vector3(c_MoveDestination.x - GameLogic.c_GameCamera.transform.position.x, c_MoveDestination.y - GameLogic.c_GameCamera.transform.position.y, c_MoveDestination.z - GameLogic.c_GameCamera.transform.position.z);
 
             c_CurrentRotation = GameLogic.c_GameCamera.transform.rotation.eulerAngles;
             c_RotateDestination = GameLogic.c_GameCamera.c_OldRotation.eulerAngles;

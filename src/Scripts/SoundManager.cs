@@ -17,6 +17,7 @@ public class SoundManager : MonoBehaviour {
         else if (instance != this)
         {
             Destroy(gameObject);
+            return;
         }
 
         DontDestroyOnLoad(gameObject);

@@ -34,6 +34,8 @@ public class UVScrollTexture : MonoBehaviour
 
         scrollOffset.x = scrollOffset.x > 1.0f ? scrollOffset.x - 1.0f : scrollOffset.x;
         scrollOffset.y = scrollOffset.y > 1.0f ? scrollOffset.y - 1.0f : scrollOffset.y;
+        scrollOffset.x = scrollOffset.x < 0.0f ? scrollOffset.x + 1.0f : scrollOffset.x;
+        scrollOffset.y = scrollOffset.y < 0.0f ? scrollOffset.y + 1.0f : scrollOffset.y;
 
         renderMaterial.mainTextureOffset = scrollOffset;
     }

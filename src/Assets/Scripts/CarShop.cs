@@ -14,7 +14,7 @@ public class CardShop : MonoBehaviour {
     private Vector3 team_position;                  //target position of your team
     private Vector3 inventorybutton_position;       //target position of inventory button
     private Vector3 shopbutton_position;            //target position of shop button
-    public bool readyToPlay = true;                 //ready to play?
+    public bool readyToPlay = false;                //ready to play?
                                                     //--------------------------------
 
     void Start()
@@ -285,11 +285,12 @@ public class CardShop : MonoBehaviour {
 
     public void ConfirmTeam() //confirm your team before moving to game
     {
+       readyToPlay = true;
        foreach (Transform slot in team.transform)
         {
-            if (slot.tag == "Team" && slot.GetComponent<Dropzone>().Dropzone_unitCount == slot.GetComponent<Dropzone>().Dropzone_limit)
+            if (slot.tag == "Team" && slot.childCount != slot.GetComponent<Dropzone>().Dropzone_limit)
             {
-                readyToPlay = true;
+                readyToPlay = false;
             }
       
         }

@@ -99,7 +99,8 @@ public class CardScript : MonoBehaviour {
     {
         Debug.Log("Destroy");
         Destroy(GameObject.Find("ButtonParent").transform.parent.gameObject);
-        if (gameObject.transform.parent.childCount < gameObject.transform.parent.GetComponent<Dropzone>().Dropzone_limit) //if the slot is not full then do:
+        Transform l_Slot = GameObject.Find(RankNumber == 6 ? "InventorySlot_trap" : "InventorySlot_" + RankNumber).transform; //the slot a purchase goes to
+        if (l_Slot.childCount < l_Slot.GetComponent<Dropzone>().Dropzone_limit) //if the slot is not full then do:
         {
             switch (RankNumber)//match a card to a slot
             {

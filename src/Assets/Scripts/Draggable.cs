@@ -87,9 +87,9 @@ public class Draggable : MonoBehaviour, IPointerClickHandler, IBeginDragHandler,
 					if (GameLogic.c_DB_PlayerTurn_2) {
 						GameLogic.Bought_cards2.Add (cs.Card_ID);
 					}
+					transform.SetParent (GameObject.Find ("InventorySlot_1").transform);
 					GameObject.Find ("UserInterface").GetComponent<CardShop> ().money -= cs.Cost;
 				}
-				transform.SetParent (GameObject.Find ("InventorySlot_1").transform);
 			}
 			if (cs.state == CardScript.CardState.Used) {
 				transform.SetParent (GameObject.Find ("InventorySlot_1").transform);

@@ -39,14 +39,14 @@ public class Dropzone : MonoBehaviour, IDropHandler {
 
 		if (drag != null && transform.childCount < Dropzone_limit && card.RankNumber == Dropzone_rank) {
 			
-			if (drag.parentToReturnTo.tag == "Store" && GameObject.Find("UserInterface").GetComponent<CardShop>().money >= card.Cost)
+			if (drag.parentToReturnTo.tag == "Store" && transform.tag != "Store" && GameObject.Find("UserInterface").GetComponent<CardShop>().money >= card.Cost)
 			 {
 					card.purchased = true;
 						if(GameLogic.c_DB_PlayerTurn_1){
-							GameLogic.Bought_cards.Add(card.Card_ID);
+							(transform.tag == "Team" ? GameLogic.c_DeckPlayer_1 : GameLogic.Bought_cards).Add(card.Card_ID);
 						}
 						if(GameLogic.c_DB_PlayerTurn_2){
-							GameLogic.Bought_cards2.Add(card.Card_ID);
+							(transform.tag == "Team" ? GameLogic.c_DeckPlayer_2 : GameLogic.Bought_cards2).Add(card.Card_ID);
 						}
 					drag.parentToReturnTo = transform;
 					GameObject.Find("UserInterface").GetComponent<CardShop>().money -= card.Cost;
