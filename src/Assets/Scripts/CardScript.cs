@@ -243,7 +243,6 @@ public class CardScript : MonoBehaviour {
     public void FadeIn() //fades the card into the slot
     {
         GetComponent<Image>().CrossFadeAlpha(1.0f, 3.0f, false);
-        gameObject.GetComponent<Image>().CrossFadeAlpha(1.0f, 3.0f, false);
     }
 
     public enum CardState

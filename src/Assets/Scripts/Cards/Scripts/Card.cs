@@ -36,7 +36,7 @@ public class Card : MonoBehaviour {
 
 	void Start () {
 		if (!c_Animator) {
-			c_Animator = c_Animator = transform.GetComponentInChildren<Animator>();
+			c_Animator = transform.GetComponentInChildren<Animator>();
 		}
 		SetNewCardAnimationState(CardAnimationState.Idle);
 		
@@ -223,7 +223,7 @@ public class Card : MonoBehaviour {
 	public void SetNewCardAnimationState(CardAnimationState state) {
 		if (c_CurrentCardAnimationState != state) {
 			if (!c_Animator) {
-				c_Animator = c_Animator = transform.GetComponentInChildren<Animator>();
+				c_Animator = transform.GetComponentInChildren<Animator>();
 			}
 			c_Animator.speed = 1.0f;
 			switch(state) {
