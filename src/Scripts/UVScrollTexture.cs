@@ -30,7 +30,7 @@ public class UVScrollTexture : MonoBehaviour
 
     void FixedUpdate()
     {
-        scrollOffset += (new Vector2(direction.x, direction.y) * speedDelta);
+        scrollOffset += (direction * speedDelta);
 
         scrollOffset.x = scrollOffset.x > 1.0f ? scrollOffset.x - 1.0f : scrollOffset.x;
         scrollOffset.y = scrollOffset.y > 1.0f ? scrollOffset.y - 1.0f : scrollOffset.y;

@@ -24,7 +24,7 @@ public class WindTrailZone : MonoBehaviour
 		{
 			return;
 		}
-		GameObject obj = (GameObject)Instantiate (windZonePrefab);
+		GameObject obj = Instantiate (windZonePrefab);
 		obj.transform.position = RandomInZone();
 		Destroy (obj, lifeTime);
 	}

@@ -109,7 +109,7 @@ public class CardShop : MonoBehaviour {
     {
         team.transform.position = new Vector3(0, 2000, 0);
         shop_Button.transform.position =new Vector3(0,2000,0);
-        inventory_Button.transform.position = new Vector3(SwitchButton_pos.x, SwitchButton_pos.y, SwitchButton_pos.z);
+        inventory_Button.transform.position = SwitchButton_pos;
         shop.transform.position = shop_position;
         IsShopOpen = true;
 
@@ -274,10 +274,10 @@ public class CardShop : MonoBehaviour {
     }
     public void OpenInventory() //open inventory
     {
-        team.transform.position = new Vector3(team_position.x, team_position.y, team_position.z);
+        team.transform.position = team_position;
         shop.transform.Translate(new Vector2(0, 800));
         inventory_Button.transform.position = new Vector3(0,2000,0);
-        shop_Button.transform.position = new Vector3(SwitchButton_pos.x, SwitchButton_pos.y, SwitchButton_pos.z);
+        shop_Button.transform.position = SwitchButton_pos;
         IsShopOpen = false;
     }
 

@@ -157,7 +157,6 @@ public static class GameLogic
         if(l_DifferenceFromRealValue < maxOffset && l_DifferenceFromRealValue > minOffset)
             return totalDistance - currentDistance;
         
-        float l_Distance = ((totalDistance - currentDistance) * smoothness) / (timeInSeconds / Time.deltaTime);
-        return l_Distance;   
+        return ((totalDistance - currentDistance) * smoothness) / (timeInSeconds / Time.deltaTime);
     }
 }

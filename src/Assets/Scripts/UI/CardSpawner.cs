@@ -7,7 +7,7 @@ public class CardSpawner : Interactable
 	// Use this for initialization
 	void Start () 
     {
-        Text l_Text = GetComponentInChildren<Text>() as Text;
+        Text l_Text = GetComponentInChildren<Text>();
         int l_Number = GameLogic.c_StandardDeck[c_RankToSpawn - 1];
         l_Text.text = l_Number.ToString();
 
@@ -25,13 +25,11 @@ public class CardSpawner : Interactable
 
     void OnMouseUpAsButton()
     {
-        int l_PlayerID = GameLogic.c_PlayerIDForTurn;
-
         if(GameLogic.c_GameState == GameLogic.GameState.PlacementTurn || GameLogic.c_GameState == GameLogic.GameState.PlacingUnit)
         {
-            if(l_PlayerID != 0)
+            if(GameLogic.c_PlayerIDForTurn != 0)
             {
-                Text l_Text = GetComponentInChildren<Text>() as Text;
+                Text l_Text = GetComponentInChildren<Text>();
                 int l_Number = int.Parse(l_Text.text);
                 
                 if(GameLogic.c_CurrentSelectedRankToSpawn != c_RankToSpawn && l_Number > 0)
@@ -56,7 +54,7 @@ public class CardSpawner : Interactable
     {
         if(rank == c_RankToSpawn)
         {
-            Text l_Text     = GetComponentInChildren<Text>() as Text;
+            Text l_Text     = GetComponentInChildren<Text>();
             int l_Number    = int.Parse(l_Text.text);
             
             l_Number        -= 1;
@@ -83,7 +81,7 @@ public class CardSpawner : Interactable
     {
         if(GameLogic.c_CurrentSelectedRankToSpawn == c_RankToSpawn)
         {
-            Text l_Text     = GetComponentInChildren<Text>() as Text;
+            Text l_Text     = GetComponentInChildren<Text>();
             int l_Number    = int.Parse(l_Text.text);
             
             l_Number        += 1;
@@ -94,13 +92,11 @@ public class CardSpawner : Interactable
 
     void SwitchTurns()
     {
-        int l_PlayerID = GameLogic.c_PlayerIDForTurn;
-
         if(GameLogic.c_GameState == GameLogic.GameState.PlacementTurn)
         {
-            if(l_PlayerID != 0)
+            if(GameLogic.c_PlayerIDForTurn != 0)
             {
-                Text l_Text = GetComponentInChildren<Text>() as Text;
+                Text l_Text = GetComponentInChildren<Text>();
                 int l_Number = GameLogic.c_StandardDeck[c_RankToSpawn - 1];
                 l_Text.text = l_Number.ToString();
             }

@@ -30,9 +30,8 @@ public class EndTurnButton : Interactable
             GameLogic.c_GameState == GameLogic.GameState.SelectionTurn || GameLogic.c_GameState == GameLogic.GameState.EndTurn)
         {
             Image l_Image = transform.GetComponent<Image>();
-            int l_PlayerIDForCurrentTurn = GameLogic.c_PlayerIDForTurn;
 
-            if(l_PlayerIDForCurrentTurn == 0)
+            if(GameLogic.c_PlayerIDForTurn == 0)
             {
                 l_Image.sprite = c_EndImage;
                 GameLogic.c_PlayerIDForTurn = c_NextPlayerIDForTurn;

@@ -15,7 +15,7 @@ public class HeroAbilityPoints : MonoBehaviour
 	// Use this for initialization
 	void Start () 
     {
-        c_Text = GetComponent<Text>() as Text;
+        c_Text = GetComponent<Text>();
         c_NormalColor = c_Text.color;
         int l_AbilityPoints = c_IsPlayerHero ? GameLogic.c_PlayerAbilityPoints : GameLogic.c_OpponentAbilityPoints;
         c_Text.text = "ABP: " + l_AbilityPoints;

@@ -14,10 +14,9 @@ public class HeroActionPoints : MonoBehaviour
 	// Use this for initialization
 	void Start () 
     {
-        c_Text = GetComponent<Text>() as Text;
+        c_Text = GetComponent<Text>();
         c_NormalColor = c_Text.color;
-        int l_ActionPoints = GameLogic.c_CurrentActionPoints;
-        c_Text.text = "ACP: " + l_ActionPoints;
+        c_Text.text = "ACP: " + GameLogic.c_CurrentActionPoints;
 
         GameEvents.SwitchTurns += SwitchTurns;
         GameEvents.UpdateActionPoints += UpdateSelf;

@@ -8,8 +8,7 @@ public class HeroName : MonoBehaviour
 	// Use this for initialization
 	void Start () 
     {
-        Text l_Text = GetComponent<Text>() as Text;
-        l_Text.text = c_IsPlayerHero ? "Mage" : "King";
+        GetComponent<Text>().text = c_IsPlayerHero ? "Mage" : "King";
 	}
 	
 	// Update is called once per frame

@@ -36,7 +36,7 @@ public class UIControl : MonoBehaviour
     void CamerasSwitched()
     {
         //Set the worldcamera output to the other camera that has been swapped.
-        Canvas l_Canvas = GetComponent<Canvas>() as Canvas;
+        Canvas l_Canvas = GetComponent<Canvas>();
         if(l_Canvas.worldCamera == GameLogic.c_GameCamera.GetComponent<Camera>())
             l_Canvas.worldCamera = GameLogic.c_PlacingCamera.GetComponent<Camera>();
         else

@@ -203,12 +203,12 @@ public class Card : MonoBehaviour {
 			rotationPoint.x = transform.position.x;
 			rotationPoint.z = 5.0f;
 			Quaternion cameraRotation = Quaternion.LookRotation((rotationPoint - transform.position).normalized);
-			c_RotateDestination = new Vector3(cameraRotation.eulerAngles.x, cameraRotation.eulerAngles.y, cameraRotation.eulerAngles.z);
+			c_RotateDestination = cameraRotation.eulerAngles;
 			c_TotalRotateDistance = new Vector3(c_RotateDestination.x - transform.rotation.eulerAngles.x, c_RotateDestination.y - transform.rotation.eulerAngles.y, c_RotateDestination.z - transform.rotation.eulerAngles.z);
 		}
-		else if (c_CurrentRotation != new Vector3(0.0f, 0.0f, 0.0f))
+		else if (c_CurrentRotation != Vector3.zero)
 		{
-			c_RotateDestination = new Vector3(0.0f, 0.0f, 0.0f);
+			c_RotateDestination = Vector3.zero;
 			c_TotalRotateDistance = new Vector3(c_RotateDestination.x - transform.rotation.eulerAngles.x, c_RotateDestination.y - transform.rotation.eulerAngles.y, c_RotateDestination.z - transform.rotation.eulerAngles.z);
 
 		}
