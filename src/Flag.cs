@@ -24,13 +24,13 @@ public class Flag : MonoBehaviour
 	{
 		if (c_IsMoving)
 		{
-			var c_PositionOffset = new Vector3(GameLogic.SmoothStepForDistance(c_TotalMoveDistance.x, c_TotalMoveDistance.x - (c_MoveDestination.x - transform.position.x), 0.8f, 3, -0.0025f, 0.0025f),
+			var l_PositionOffset = new Vector3(GameLogic.SmoothStepForDistance(c_TotalMoveDistance.x, c_TotalMoveDistance.x - (c_MoveDestination.x - transform.position.x), 0.8f, 3, -0.0025f, 0.0025f),
 											   GameLogic.SmoothStepForDistance(c_TotalMoveDistance.y, c_TotalMoveDistance.y - (c_MoveDestination.y - transform.position.y), 0.8f, 3, -0.0025f, 0.0025f),
 											   GameLogic.SmoothStepForDistance(c_TotalMoveDistance.z, c_TotalMoveDistance.z - (c_MoveDestination.z - transform.position.z), 0.8f, 3, -0.0025f, 0.0025f));
 			                                                                                                                                      
-			transform.position = new Vector3(transform.position.x + c_PositionOffset.x,
-											 transform.position.y + c_PositionOffset.y,
-											 transform.position.z + c_PositionOffset.z);
+			transform.position = new Vector3(transform.position.x + l_PositionOffset.x,
+											 transform.position.y + l_PositionOffset.y,
+											 transform.position.z + l_PositionOffset.z);
 				
 			if (c_MoveDestination == transform.position)
 			{

@@ -82,13 +82,13 @@ public class Grid : MonoBehaviour
 
 			case GameLogic.GameState.AttackingUnit:
 			
-				bool attackTimerCR = false;
+				bool attackEnded = false;
 
 				if (!c_UnitsTied)
 				{
 					if (c_AttackingTile.c_Unit.c_CurrentCardAnimationState == Card.CardAnimationState.AttackEnded)
 					{
-						attackTimerCR = true;
+						attackEnded = true;
 					
 						KillUnitOnTile(c_DyingTile);
 
@@ -107,7 +107,7 @@ public class Grid : MonoBehaviour
 				{
 					if (c_AttackingTile.c_Unit.c_CurrentCardAnimationState == Card.CardAnimationState.AttackEnded && c_DyingTile.c_Unit.c_CurrentCardAnimationState == Card.CardAnimationState.AttackEnded)
 					{
-						attackTimerCR = true;
+						attackEnded = true;
 						c_UnitsTied = false;
 						KillUnitOnTile(c_DyingTile);
 						KillUnitOnTile(c_AttackingTile);
@@ -115,7 +115,7 @@ public class Grid : MonoBehaviour
 				}
 
 				//Unit combat calculations, after animation is played.
-				if (attackTimerCR)
+				if (attackEnded)
 				{
 					if (GameLogic.c_GameState == GameLogic.GameState.ShowingResults) {} //A won game keeps showing its results.
 					else if (GameLogic.c_CurrentActionPoints <= 0)
@@ -199,18 +199,18 @@ public class Grid : MonoBehaviour
 				GameObject Tile_Clone = Instantiate(TilePF, new Vector3(startPos.x + i * tilePF_Size.x, 0, startPos.y + j * tilePF_Size.y), TilePFOrient) as GameObject;
 
 				//Attach the respective script components with default values to the newly created tile prefab instances.
-				var tileType = Tile_Clone.GetComponent<Tile>();
-				var tile_Type = new TileType();
+				var tile = Tile_Clone.GetComponent<Tile>();
+				var tileType = new TileType();
 
-				tile_Type.c_AssetIndex = c_BinaryTileGrid[i,j];
-				tileType.c_TileType = tile_Type;		
-				tile_Type.BuildType();	
-				tileType.UpdateMaterial();
+				tileType.c_AssetIndex = c_BinaryTileGrid[i,j];
+				tile.c_TileType = tileType;		
+				tileType.BuildType();	
+				tile.UpdateMaterial();
 
-				c_TileGrid[i, j] = tileType;
+				c_TileGrid[i, j] = tile;
 					                     
 				Tile_Clone.transform.parent = transform;
-				tileType.c_GridPosition = new int[]{i, j};
+				tile.c_GridPosition = new int[]{i, j};
 			}
 		}
 	}
@@ -380,25 +380,25 @@ public class Grid : MonoBehaviour
 	{
 		if (GameLogic.c_IsPlacementOver)
 		{
-			var ReturnArray = new bool[2];
+			var hasUnits = new bool[2];
 
 			foreach (Tile tile in c_TileGrid)
 			{
 				if (tile.c_Unit)
 				{
-					if (ReturnArray[0] && ReturnArray[1] == true)
+					if (hasUnits[0] && hasUnits[1] == true)
 						break;
 
-					ReturnArray[tile.c_Unit.c_PlayerID == GameLogic.c_PlayerID ? 0 : 1] = true;
+					hasUnits[tile.c_Unit.c_PlayerID == GameLogic.c_PlayerID ? 0 : 1] = true;
 				}
 			}
 
-			if (ReturnArray[0] == false || ReturnArray[1] == false)
+			if (hasUnits[0] == false || hasUnits[1] == false)
 			{	
-				if (ReturnArray[0] == false && ReturnArray[1] == false)
+				if (hasUnits[0] == false && hasUnits[1] == false)
 					GameLogic.c_WinningPlayerID = 0;
 				else
-					GameLogic.c_WinningPlayerID = ReturnArray[0] ? GameLogic.c_PlayerID : GameLogic.c_OpponentID;
+					GameLogic.c_WinningPlayerID = hasUnits[0] ? GameLogic.c_PlayerID : GameLogic.c_OpponentID;
 
 				GameLogic.c_GameState = GameLogic.GameState.ShowingResults;
 				GameEvents.TriggerGameEnded();
@@ -639,27 +639,27 @@ public class Grid : MonoBehaviour
 			return;
 
 		//Check which tiles are part of placement area of player.
-		int sizeCheck = c_BinaryTileGrid.GetLength(1);
-		int camSize = 3;
+		int columnLength = c_BinaryTileGrid.GetLength(1);
+		int placementColumns = 3;
 		int i = 0;
-		int val = sizeCheck * camSize;
+		int end = columnLength * placementColumns;
 
 					 
 		if (GameLogic.c_PlayerIDForTurn != GameLogic.c_PlayerID)
 		{
-			i = (c_BinaryTileGrid.Length - (sizeCheck * camSize));
-			val = c_BinaryTileGrid.Length;
+			i = (c_BinaryTileGrid.Length - (columnLength * placementColumns));
+			end = c_BinaryTileGrid.Length;
 		}
 
-		for (; i < val; i++)
+		for (; i < end; i++)
 		{
-			int y = Mathf.FloorToInt(i / sizeCheck);
-			int x = i - (y * sizeCheck);
+			int x = Mathf.FloorToInt(i / columnLength);
+			int y = i - (x * columnLength);
 				
-			if (c_BinaryOccupationGrid[y, x] == 0 && c_TileGrid[y, x].c_TileType.c_AreaType == TileType.AreaType.Ground)
-				c_TileGrid[y, x].SetNewState(Tile.TileState.Available);
+			if (c_BinaryOccupationGrid[x, y] == 0 && c_TileGrid[x, y].c_TileType.c_AreaType == TileType.AreaType.Ground)
+				c_TileGrid[x, y].SetNewState(Tile.TileState.Available);
 			else
-				c_TileGrid[y, x].SetNewState(Tile.TileState.UnAvailable);
+				c_TileGrid[x, y].SetNewState(Tile.TileState.UnAvailable);
 		}
 	}
 	

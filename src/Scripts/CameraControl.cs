@@ -92,11 +92,11 @@ public class CameraControl : MonoBehaviour {
         {
             Vector3 mousePos = Input.mousePosition;
             Vector3 newCamPos = transform.position;
-            float yPos = newCamPos.x;
+            float xPos = newCamPos.x;
 
             if (float.IsNaN(c_StartingXPosition))
             {
-                c_StartingXPosition = yPos;
+                c_StartingXPosition = xPos;
                 c_StartingMouseX = (Screen.width / 2.0f) - mousePos.x;
             }
             newCamPos.x = c_StartingXPosition;
@@ -105,7 +105,7 @@ public class CameraControl : MonoBehaviour {
             mousePos.z = -transform.position.z;
             transform.position = newCamPos;
             mousePos = Camera.main.ScreenToWorldPoint(mousePos);
-            newCamPos.x = yPos;
+            newCamPos.x = xPos;
             transform.position = newCamPos;
             if (mousePos.x < -4 || mousePos.x > 4)
             {

@@ -69,22 +69,22 @@ public static class GameLogic
 
     public static void BuildUpLogic()
     {
-        string[] s_TileTextures = new string[]{"Forest", "Ground", "Mountain", "Water"};
-        string[] s_Environment = new string[]{"Default", "Jungle", "Winter"};
+        string[] l_AreaNames = new string[]{"Forest", "Ground", "Mountain", "Water"};
+        string[] l_EnvironmentNames = new string[]{"Default", "Jungle", "Winter"};
         c_TileMaterials[0] = Resources.Load("Materials/Default") as Material;
         //Build a List of all the prefab tiles and their Area types.
         int l_Index = 0;
-        for(int i = 0; i < s_TileTextures.Length; ++i)
+        for(int i = 0; i < l_AreaNames.Length; ++i)
         {
-            int l_Extra = 0;
-            string l_Path = "Prefabs/TileAssets/" + s_Environment[(int)c_EnvironmentType] + "/" + s_TileTextures[i];
-            GameObject l_Settings = Resources.Load(l_Path + "0") as GameObject;
-            while(l_Settings != null)
+            int l_AssetNumber = 0;
+            string l_Path = "Prefabs/TileAssets/" + l_EnvironmentNames[(int)c_EnvironmentType] + "/" + l_AreaNames[i];
+            GameObject l_TileAsset = Resources.Load(l_Path + "0") as GameObject;
+            while(l_TileAsset != null)
             {
-                c_TileAssets[l_Index] = l_Settings;
+                c_TileAssets[l_Index] = l_TileAsset;
                 c_AreaTypeForIndex[l_Index] = (TileType.AreaType)i;
-                l_Extra += 1;
-                l_Settings = Resources.Load(l_Path + l_Extra) as GameObject;
+                l_AssetNumber += 1;
+                l_TileAsset = Resources.Load(l_Path + l_AssetNumber) as GameObject;
                 l_Index += 1;
             }
         }
