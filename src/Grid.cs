@@ -449,9 +449,9 @@ public class Grid : MonoBehaviour
 		int defendingRank = tile.c_Unit.c_CardType.c_Rank;
 
 		//Scenario for 1 and 5.
-		if (attackingRank == 1 && defendingRank == 5 || attackingRank == 5 && defendingRank == 1)
+		if (attackingRank == (int)GameLogic.Rank.Spy && defendingRank == (int)GameLogic.Rank.Dragon || attackingRank == (int)GameLogic.Rank.Dragon && defendingRank == (int)GameLogic.Rank.Spy)
 		{ 
-			if (attackingRank == 1)
+			if (attackingRank == (int)GameLogic.Rank.Spy)
 			{
 				c_DyingTile = tile;
 				c_AttackingTile = c_SelectedTile;

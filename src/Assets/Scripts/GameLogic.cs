@@ -131,7 +131,7 @@ public static class GameLogic
         c_CurrentAttackPoints = 0;
         c_CurrentMovePoints = 0;
         c_CurrentRankBoost = 0;
-        c_CurrentSelectedRankToSpawn = 0;
+        c_CurrentSelectedRankToSpawn = (int)Rank.None;
         c_DB_PlayerMoney_1 = 300; 
         c_DB_PlayerMoney_2 = 300; 
         c_OpponentID = 2;

@@ -46,7 +46,7 @@ public class CardSpawner : Interactable
         if(rank == c_RankToSpawn)
         {
             transform.GetComponent<Image>().color = new Color(1.0f, 1.0f, 1.0f, 1.0f);
-            GameLogic.c_CurrentSelectedRankToSpawn = 0;
+            GameLogic.c_CurrentSelectedRankToSpawn = (int)GameLogic.Rank.None;
         }
     }
 
@@ -63,7 +63,7 @@ public class CardSpawner : Interactable
 
             if(l_Number <= 0)
             {
-                GameLogic.c_CurrentSelectedRankToSpawn = 0;
+                GameLogic.c_CurrentSelectedRankToSpawn = (int)GameLogic.Rank.None;
                 transform.GetComponent<Image>().color = new Color(1.0f, 1.0f, 1.0f, 1.0f);
             }
         }

@@ -67,7 +67,7 @@ public class EndTurnButton : Interactable
 
                 if(GameLogic.c_GameState == GameLogic.GameState.PlacementTurn)
                 {
-                    GameLogic.c_CurrentSelectedRankToSpawn = 0;
+                    GameLogic.c_CurrentSelectedRankToSpawn = (int)GameLogic.Rank.None;
                     GameEvents.TriggerRankSpawnerSelected();
 
                     if(GameLogic.c_PlayerIDForTurn == GameLogic.c_PlayerID)
