@@ -16,7 +16,7 @@ public class Tile : Interactable
         {
             if (transform.GetChild(i).name == "TileState")
             {
-                TileStateObject = transform.GetChild(i).transform;
+                TileStateObject = transform.GetChild(i);
                 break;
             }
         }
